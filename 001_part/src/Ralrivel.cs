@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Ralrivel : MonoBehaviour {
+
+	// Use this for initialization
+	public virtual void Start () {
+	
+		Debug.Log("played: " + PlayerPrefs.GetInt("played9"));
+		Debug.Log("points: " + PlayerPrefs.GetInt("currentPoints10") + " / " + PlayerPrefs.GetInt("targetPoints10"));
+		Debug.Log("time: " + PlayerPrefs.GetInt("currentTime10") + " / " + PlayerPrefs.GetInt("targetTime10"));
+
+	}
+	
+	public virtual void Main () {
+	
+	}
+}

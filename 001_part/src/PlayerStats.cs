@@ -69,6 +69,7 @@ public class PlayerStats : MonoBehaviour
 	public virtual void Awake()
 	{		
 		PlayerStats.currentTime = 0;
+		currentLevel = int.Parse(Application.loadedLevelName.Substring(6));
 		// 10 is default
 		int a = Unibiller.GetPurchaseCount("com.minedex.eigernordwand2.1022029009"),
 			b = Unibiller.GetPurchaseCount("com.minedex.eigernordwand2.1281831497"),
@@ -100,6 +101,8 @@ public class PlayerStats : MonoBehaviour
 		timeupSound = (AudioClip)Resources.Load("audio/timeup");
 		clockSound = (AudioClip)Resources.Load("audio/clock");
 		/******************** Init Vars from PlayerPrefs, also called Goals ********************/		
+		PlayerPrefs.SetInt("targetPoints" + (currentLevel - 1), itemController.GetEdelweiss());
+		PlayerPrefs.SetInt("targetTime" + (currentLevel - 1), itemController.expertTime);
 		targetTime = PlayerPrefs.GetInt("targetTime" + (currentLevel - 1), 0);
 		targetPoints = PlayerPrefs.GetInt("targetPoints" + (currentLevel - 1), 0);
 		/******************** Init normal Vars	********************/
@@ -343,6 +346,8 @@ public class PlayerStats : MonoBehaviour
 			PlayerPrefs.SetInt("apple" + (currentLevel - 1), 1);
 		} 
 		PlayerPrefs.SetInt("played" + (currentLevel - 1), 1);
+		if(GetCurrentTime() > 0 && (PlayerPrefs.GetInt("currentTime" + (currentLevel - 1), 0) == 0 || PlayerPrefs.GetInt("currentTime" + (currentLevel - 1), 0) > GetCurrentTime()))
+			PlayerPrefs.SetInt("currentTime" + (currentLevel - 1), (int)GetCurrentTime());
 		PlayerPrefs.SetInt("lastLevel", currentLevel - 1);
 		print("save and exit");
 		if(PlayerPrefs.GetInt("furthestLevel") < currentLevel ) {			

@@ -151,7 +151,7 @@ public class StoryEnd : MonoBehaviour {
 
 		if(currentScreen == totalScreen) {
 			yield return new WaitForSeconds(0.5f);
-			Application.LoadLevel("menu_level");
+			Application.LoadLevel("level");
 		}
 	}
 }

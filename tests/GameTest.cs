@@ -12,8 +12,7 @@ public abstract class GameTest
 
 	protected void Start(string scene, params (string key, int value)[] prefs)
 	{
-		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "tell-test-prefs.txt");
-		File.Delete(PlayerPrefs.path);
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "tell-test-" + System.Guid.NewGuid() + ".txt");
 		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
 		game = new Game(output, scene);
 	}

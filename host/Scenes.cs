@@ -88,7 +88,7 @@ public static class Scenes
 
 		// pick-ups under "items"
 		Transform items = Make("items", Vector3.zero, null, typeof(ItemController));
-		string[] kinds = { "fish", "cheese", "edelweiss", "clock", "chocolate", "bolt" };
+		string[] kinds = { "fish", "cheese", "edelweiss", "clock", "chocolate", "bolt", "bolt" };
 		for (int i = 0; i < kinds.Length; i++)
 		{
 			Transform item = Make(kinds[i], new Vector3(4 + 3 * i, 0, 0), items, typeof(MeshRenderer));
@@ -112,7 +112,7 @@ public static class Scenes
 		Make("screen", Vector3.zero, Make("tafel_1", new Vector3(40, 0, 0), tafel), typeof(MeshRenderer));
 		Make("water", new Vector3(73, -3, 0), null, typeof(Water), typeof(MeshRenderer));
 		Transform boards = Make("recordBoards", Vector3.zero, null);
-		Make("board_1", new Vector3(20, 0, 5), boards);
+		Make("board_1", new Vector3(5, 0, 5), boards);
 		Make("board_2", new Vector3(100, 0, 5), boards);
 		Transform line = Make("recordLine", new Vector3(10, 0, 0), null, typeof(RecordLineScript), typeof(MeshRenderer));
 		Box(line, new Vector3(0, 5, 0), new Vector3(0.5f, 10, 4), true, null);
@@ -123,9 +123,9 @@ public static class Scenes
 
 		// the last story level: shoot Gessler three times (into the scene), then the end story
 		player.GetComponent<PlayerController>().lastLevel = true;
-		Transform gessler = Make("gessler", new Vector3(20, 0, 10), null, typeof(ShootLevel));
+		Transform gessler = Make("gessler", new Vector3(24, 0, 10), null, typeof(ShootLevel));
 		for (int i = 0; i < 3; i++)
-			Box(Make("gessler_" + (i + 1), new Vector3(0, 0, i), gessler, typeof(ShootLevel)), new Vector3(0, 1.5f, 0), new Vector3(3, 3, 1), false, "enemy");
+			Box(Make("gessler_" + (i + 1), new Vector3(0, 0, i), gessler, typeof(ShootLevel)), new Vector3(0, 1.5f, 0), new Vector3(6, 3, 1), false, "enemy");
 		Transform storyEnd = Make("storyEnd", Vector3.zero, null, typeof(StoryEnd));
 		storyEnd.GetComponent<StoryEnd>().startScreen = 21;
 		storyEnd.GetComponent<StoryEnd>().totalScreen = 5;

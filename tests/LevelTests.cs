@@ -6,43 +6,6 @@ using Xunit;
 // playing a level (scenes "level_NN"): the player's scripts and the level's objects
 public class LevelTests : GameTest
 {
-	private const string Left = "77 144", Right = "230 72", Shoot = "1050 72", Jump = "1203 144";
-
-	private static PlayerStats Stats { get { return Find<PlayerStats>("tell_player"); } }
-
-	private static void Teleport(float x, float y = 0) { Player.position = new Vector3(x, y, 0); }
-
-	// runs frame by frame until the condition holds (at most ten seconds)
-	private void Until(Func<bool> condition)
-	{
-		for (int i = 0; i < 300 && !condition(); i++) game.Execute("wait 0.03");
-	}
-
-	// taps on when the story screen has faded in
-	private void TapTheStory()
-	{
-		FadedIn();
-		Do("tap 640 360");
-	}
-
-	private void FadedIn()
-	{
-		GUITexture screen = Find<GUITexture>("story/story_screen");
-		Until(() => screen.color.a == 0.5f);
-	}
-
-	// walks past the story point at x 85 and taps through its two screens
-	private void PassTheStory()
-	{
-		Teleport(84);
-		Do("touch " + Right);
-		Until(() => Time.timeScale == 0);
-		Do("release");
-		TapTheStory();
-		TapTheStory();
-		Until(() => Time.timeScale == 1);
-	}
-
 	[Fact]
 	public void HudShowsTheStatsAndLightsThePressedButton()
 	{

@@ -26,14 +26,19 @@ public class Game
 
 	public static void Main(string[] args)
 	{
-		Game game = new Game(Console.Out, args.Length > 0 ? args[0] : "intro");
+		new Game(Console.Out, args.Length > 0 ? args[0] : "intro").Run(Console.In);
+	}
+
+	// reads commands until the input ends
+	public void Run(TextReader input)
+	{
 		string line;
-		while ((line = Console.ReadLine()) != null) game.Execute(line);
+		while ((line = input.ReadLine()) != null) Execute(line);
 	}
 
 	public void Execute(string line)
 	{
-		string[] a = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string[] a = line.Split('#')[0].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		float[] n = a.Skip(1).Select(s => { float f; float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f); return f; }).ToArray();
 		if (a.Length == 0) return;
 		if (a[0] == "touch" && n.Length >= 2)

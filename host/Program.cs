@@ -19,7 +19,7 @@ public class Game
 		Screen.width = 1280;
 		Screen.height = 720;
 		Time.timeScale = 1;
-		Input.SetTouches();
+		Input.Clear();
 		Engine.LoadScene(scene);
 		Engine.Frame(Step);
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class InputController : MonoBehaviour
 {
-	// false while the player is put back (PlayerStats.ResetPos): then nothing is output
+	// false, solange der Spieler zurueckgesetzt wird (PlayerStats.ResetPos): dann wird nichts ausgegeben
 	[System.NonSerialized]
 	public static bool isInputAllowed = true;
 

@@ -258,6 +258,13 @@ namespace UnityEngine
 
 		public static void HoldKey(string name) { keys.Add(name); }
 
+		// no finger down, no key held
+		public static void Clear()
+		{
+			touches.Clear();
+			keys.Clear();
+		}
+
 		internal static void EndFrame()
 		{
 			touches.RemoveAll(t => t.phase == TouchPhase.Ended);

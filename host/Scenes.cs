@@ -125,7 +125,7 @@ public static class Scenes
 		player.GetComponent<PlayerController>().lastLevel = true;
 		Transform gessler = Make("gessler", new Vector3(24, 0, 10), null, typeof(ShootLevel));
 		for (int i = 0; i < 3; i++)
-			Box(Make("gessler_" + (i + 1), new Vector3(0, 0, i), gessler, typeof(ShootLevel)), new Vector3(0, 1.5f, 0), new Vector3(6, 3, 1), false, "enemy");
+			Box(Make("gessler_" + (i + 1), new Vector3(0, 0, i), gessler, typeof(ShootLevel)), new Vector3(0, 1.5f, 0), new Vector3(10, 3, 1), false, "enemy");
 		Transform storyEnd = Make("storyEnd", Vector3.zero, null, typeof(StoryEnd));
 		storyEnd.GetComponent<StoryEnd>().startScreen = 21;
 		storyEnd.GetComponent<StoryEnd>().totalScreen = 5;

@@ -43,6 +43,7 @@ public class LevelTests : GameTest
 		Assert.True(animation.IsPlaying("walk"));
 		Do("wait 1.5");
 		Assert.True(animation.IsPlaying("run"));
+		Assert.InRange(GameObject.Find("camera").transform.position.x, Player.position.x - 6, Player.position.x);
 		float x = Player.position.x;
 		Do("touch " + Left, "wait 1");
 		Assert.True(Player.eulerAngles.y > 180);
@@ -66,6 +67,7 @@ public class LevelTests : GameTest
 		Assert.Equal(10, Stats.GetLife());
 		Until(() => Player.position.x > 11);
 		Assert.Equal(1, Stats.GetCurrentPoints());
+		Assert.False(GameObject.Find("edelweiss").GetComponent<BoxCollider>().enabled);
 		Until(() => Player.position.x > 14);
 		Assert.Equal(0, Stats.GetCurrentTime());
 		Until(() => Player.position.x > 17);
@@ -98,7 +100,26 @@ public class LevelTests : GameTest
 		Do("touch " + Shoot + " " + Right, "wait 1.2", "touch " + Right, "wait 0.05", "release", "wait 1.5");
 		Assert.Null(GameObject.Find("enemy"));
 		Assert.Null(GameObject.Find("bolt(Clone)"));
+		Do("touch " + Shoot + " " + Left, "wait 1.2", "touch " + Left, "wait 0.05", "release", "wait 1");
+		Assert.NotNull(GameObject.Find("bolt(Clone)"));
+		Do("wait 0.6");
+		Assert.Null(GameObject.Find("bolt(Clone)"));
 		NoErrors();
+	}
+
+	[Fact]
+	public void EveryFingerCountsButNothingIsOutputWhileThePlayerIsPutBack()
+	{
+		Start("level_01");
+		Do("touch " + Right, "wait 0.1", "touch " + Right + " " + Jump, "wait 0.2");
+		Assert.True(Player.position.x > 0.3f);
+		Assert.True(Player.position.y > 0.5f);
+		Teleport(73, -15);
+		Until(() => !Find<CharacterController>("tell_player").enabled);
+		Assert.Equal(0, Find<InputController>("tell_player").GetOutputX());
+		Assert.False(Find<InputController>("tell_player").GetOutputJump());
+		Do("wait 2");
+		Assert.Equal(1, Find<InputController>("tell_player").GetOutputX());
 	}
 
 	[Fact]

@@ -29,8 +29,6 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static Object Instantiate(Object original) { return Instantiate(original, ((GameObject)original).transform.position, ((GameObject)original).transform.rotation); }
-
 		// deep-clones a GameObject with its children and its components' field values, as "name(Clone)"
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -150,8 +148,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-
-		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
 
 		internal virtual Component CopyFor(GameObject go)
 		{

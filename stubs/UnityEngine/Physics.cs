@@ -40,8 +40,6 @@ namespace UnityEngine
 		public Transform transform { get { return collider.transform; } }
 	}
 
-	public enum CollisionFlags { None, Sides, Below }
-
 	public class CharacterController : Collider
 	{
 		public Vector3 center;
@@ -58,9 +56,9 @@ namespace UnityEngine
 		}
 
 		// moves axis by axis and stops on solid boxes; boxes it already stands in touch it without stopping it
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
-			if (!enabled) return CollisionFlags.None;
+			if (!enabled) return;
 			List<Collider> hits = new List<Collider>();
 			List<Collider> solids = Physics.Colliders().FindAll(c => !c.isTrigger && c != this);
 			foreach (Collider c in solids.ToArray()) if (Overlaps(c)) { hits.Add(c); solids.Remove(c); }
@@ -94,7 +92,6 @@ namespace UnityEngine
 				Engine.SendMessage(gameObject, message, c);
 				Engine.SendMessage(c.gameObject, message, this);
 			}
-			return isGrounded ? CollisionFlags.Below : hits.Count > 0 ? CollisionFlags.Sides : CollisionFlags.None;
 		}
 	}
 

@@ -60,16 +60,23 @@ namespace UnityEngine
 			Time.realtimeSinceStartup += step;
 			foreach (Behaviour b in Behaviours())
 				if (!b.started) { b.started = true; Send(b, "Start"); }
-			foreach (Behaviour b in Behaviours()) if (b.started) Send(b, "Update");
+			Each("Update");
 			RunCoroutines();
-			foreach (Behaviour b in Behaviours()) if (b.started) Send(b, "LateUpdate");
+			Each("LateUpdate");
 			GUI.buttons.Clear();
-			foreach (Behaviour b in Behaviours()) if (b.started) Send(b, "OnGUI");
+			Each("OnGUI");
 			foreach (Object o in destroyQueue.ToArray()) Remove(o);
 			destroyQueue.Clear();
 			Input.EndFrame();
 			PlayerPrefs.Save();
 			if (pendingScene != null) LoadScene(pendingScene);
+		}
+
+		// to the started behaviours that are still on when their turn comes
+		private static void Each(string message)
+		{
+			foreach (Behaviour b in Behaviours())
+				if (b.started && b && b.enabled && b.gameObject.activeInHierarchy) Send(b, message);
 		}
 
 		private static List<Behaviour> Behaviours()

@@ -22,7 +22,6 @@ namespace UnityEngine
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static string pendingScene;
 		internal static string loadedName;
-		internal static Coroutine lastCoroutine;
 		private static List<Routine> routines = new List<Routine>();
 		private static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
@@ -166,7 +165,7 @@ namespace UnityEngine
 		{
 			Routine r = new Routine { owner = owner, steps = steps };
 			if (Step(r)) routines.Add(r);
-			return lastCoroutine = new Coroutine();
+			return new Coroutine();
 		}
 
 		private static bool Step(Routine r)

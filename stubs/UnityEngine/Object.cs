@@ -193,8 +193,9 @@ namespace UnityEngine
 		// by method name, with one argument or none
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
-			object r = value == null ? Engine.Send(this, methodName) : Engine.Send(this, methodName, value);
-			return r is IEnumerator ? Engine.lastCoroutine : null;
+			if (value == null) Engine.Send(this, methodName);
+			else Engine.Send(this, methodName, value);
+			return new Coroutine();
 		}
 
 		public static void print(object message) { Debug.Log(message); }

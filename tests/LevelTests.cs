@@ -108,6 +108,26 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void AnEnemyThatWalksOverTheBoltsNextPositionIsKnockedOut()
+	{
+		Start("level_01");
+		Transform enemy = GameObject.Find("enemy").transform;
+		Do("touch " + Right);
+		Until(() => Player.position.x > 20);
+		Do("release");
+		Teleport(42);
+		Until(() => enemy.position.x > 50.9f);
+		Do("wait 0.2", "touch " + Shoot + " " + Right, "wait 1.2", "touch " + Right);
+		Until(() => GameObject.Find("bolt(Clone)") != null);
+		Do("release");
+		// walking left, it is beyond the bolt's next step now and holds it one frame later
+		enemy.position = new Vector3(GameObject.Find("bolt(Clone)").transform.position.x + 1.9f, 0, 0);
+		Do("wait 0.5");
+		Assert.Null(GameObject.Find("enemy"));
+		Assert.Equal(1, Stats.GetBolts());
+	}
+
+	[Fact]
 	public void EveryFingerCountsButNothingIsOutputWhileThePlayerIsPutBack()
 	{
 		Start("level_01");

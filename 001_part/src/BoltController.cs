@@ -16,7 +16,8 @@ public class BoltController : MonoBehaviour
 
 	public virtual void Update (){
 		Vector3 step = direction * speed * Time.deltaTime;
-		if(Physics.Raycast(transform.position, direction, out hit, step.magnitude, -1)){
+		// von einem Schritt zurueck ueber beide Schritte: ein Gegner, der in den Bolzen laeuft, wird auch getroffen
+		if(Physics.Raycast(transform.position - step, direction, out hit, 2 * step.magnitude, -1)){
 			if(hit.transform.tag == "enemy"){
 				// ShootLevel zaehlt ihn ueber OnDisable
 				hit.transform.gameObject.SetActive(false);

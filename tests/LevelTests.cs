@@ -202,6 +202,22 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void AFallFasterThanABoxIsHighPerFrameStopsOnTheGroundOrIsPutBackByTheDeathzone()
+	{
+		Start("level_01");
+		Teleport(36, 300);
+		Until(() => Player.position.y < 1);
+		Do("wait 0.5");
+		Assert.Equal(0, Player.position.y, 1);
+		Assert.Equal(10, Stats.GetSpawnLife());
+		Teleport(73, 150);
+		Do("wait 4");
+		Assert.Equal(9, Stats.GetSpawnLife());
+		Assert.Equal(0, Player.position.y, 1);
+		NoErrors();
+	}
+
+	[Fact]
 	public void GameOverRestartsTheLevelLeadsToTheMenuOrOpensTheShop()
 	{
 		Start("level_03");

@@ -16,6 +16,11 @@ namespace UnityEngine
 			Vector3 a0, a1, b0, b1;
 			Box(out a0, out a1);
 			other.Box(out b0, out b1);
+			return Overlap(a0, a1, b0, b1);
+		}
+
+		internal static bool Overlap(Vector3 a0, Vector3 a1, Vector3 b0, Vector3 b1)
+		{
 			for (int i = 0; i < 3; i++) if (a1[i] <= b0[i] || b1[i] <= a0[i]) return false;
 			return true;
 		}
@@ -55,29 +60,43 @@ namespace UnityEngine
 			max = transform.position + center + half;
 		}
 
-		// moves axis by axis and stops on solid boxes; boxes it already stands in touch it without stopping it
+		// moves axis by axis and stops on the first solid box in its way, as a sweep of its box; boxes it already
+		// stands in touch it without stopping it; trigger boxes it passes through on the way are entered
 		public void Move(Vector3 motion)
 		{
 			if (!enabled) return;
 			List<Collider> hits = new List<Collider>();
 			List<Collider> solids = Physics.Colliders().FindAll(c => !c.isTrigger && c != this);
 			foreach (Collider c in solids.ToArray()) if (Overlaps(c)) { hits.Add(c); solids.Remove(c); }
+			List<Vector3[]> swept = new List<Vector3[]>();
+			Vector3 min, max;
+			Box(out min, out max);
+			swept.Add(new Vector3[] { min, max });
 			isGrounded = false;
 			for (int axis = 0; axis < 3; axis++)
 			{
 				if (motion[axis] == 0) continue;
-				Vector3 p = transform.position;
-				p[axis] += motion[axis];
-				transform.position = p;
+				float move = motion[axis];
+				List<Collider> met = new List<Collider>();
 				foreach (Collider c in solids)
 				{
-					if (!Overlaps(c)) continue;
-					Vector3 min, max, cmin, cmax;
-					Box(out min, out max);
-					c.Box(out cmin, out cmax);
-					p = transform.position;
-					p[axis] += motion[axis] > 0 ? cmin[axis] - max[axis] : cmax[axis] - min[axis];
-					transform.position = p;
+					float? d = Sweep(c, axis, motion[axis]);
+					if (d == null || Mathf.Abs(d.Value) > Mathf.Abs(move)) continue;
+					if (Mathf.Abs(d.Value) < Mathf.Abs(move)) met.Clear();
+					move = d.Value;
+					met.Add(c);
+				}
+				Box(out min, out max);
+				Vector3 p = transform.position;
+				p[axis] += move;
+				transform.position = p;
+				Vector3 min2, max2;
+				Box(out min2, out max2);
+				min[axis] = System.Math.Min(min[axis], min2[axis]);
+				max[axis] = System.Math.Max(max[axis], max2[axis]);
+				swept.Add(new Vector3[] { min, max });
+				foreach (Collider c in met)
+				{
 					if (!hits.Contains(c)) hits.Add(c);
 					if (axis == 1 && motion.y < 0) isGrounded = true;
 				}
@@ -86,12 +105,33 @@ namespace UnityEngine
 			foreach (Collider c in Physics.Colliders())
 			{
 				if (!c.isTrigger) continue;
-				if (!Overlaps(c)) { inside.Remove(c); continue; }
-				string message = inside.Contains(c) ? "OnTriggerStay" : "OnTriggerEnter";
-				if (!inside.Contains(c)) inside.Add(c);
-				Engine.SendMessage(gameObject, message, c);
-				Engine.SendMessage(c.gameObject, message, this);
+				Vector3 cmin, cmax;
+				c.Box(out cmin, out cmax);
+				string message = null;
+				if (inside.Contains(c)) message = Overlaps(c) ? "OnTriggerStay" : null;
+				else if (swept.Exists(b => Overlap(b[0], b[1], cmin, cmax))) { inside.Add(c); message = "OnTriggerEnter"; }
+				if (message != null) Trigger(c, message);
+				if (inside.Contains(c) && !Overlaps(c)) { inside.Remove(c); Trigger(c, "OnTriggerExit"); }
 			}
+		}
+
+		// to both objects, as in Unity
+		private void Trigger(Collider c, string message)
+		{
+			Engine.SendMessage(gameObject, message, c);
+			Engine.SendMessage(c.gameObject, message, this);
+		}
+
+		// how far the box moves along the axis until it meets c, or null when c is not in its way
+		private float? Sweep(Collider c, int axis, float move)
+		{
+			Vector3 min, max, cmin, cmax;
+			Box(out min, out max);
+			c.Box(out cmin, out cmax);
+			for (int i = 0; i < 3; i++) if (i != axis && (max[i] <= cmin[i] || cmax[i] <= min[i])) return null;
+			if (move > 0 && cmin[axis] >= max[axis] && cmin[axis] - max[axis] <= move) return cmin[axis] - max[axis];
+			if (move < 0 && cmax[axis] <= min[axis] && cmax[axis] - min[axis] >= move) return cmax[axis] - min[axis];
+			return null;
 		}
 	}
 

@@ -238,14 +238,23 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void TheMovingPlatformCarriesThePlayer()
+	public void TheMovingPlatformCarriesThePlayerWhoStandsStillAfterLeavingIt()
 	{
 		Start("level_01");
 		PassTheStory();
+		Transform raft = GameObject.Find("raft").transform;
+		Until(() => raft.position.x == 103);
 		Teleport(103, 0.1f);
 		Do("wait 1");
 		Assert.True(Player.position.x > 106);
 		Assert.Equal(0, Player.position.y, 2);
+		Until(() => raft.position.x > 111);
+		Do("touch " + Right);
+		Until(() => Player.position.x > 118);
+		Do("release", "wait 0.5");
+		float x = Player.position.x;
+		Do("wait 1");
+		Assert.Equal(x, Player.position.x, 1);
 	}
 
 	[Fact]

@@ -364,6 +364,12 @@ public class PlayerController : MonoBehaviour {
 		}
 	}
 
+	public virtual void OnTriggerExit (Collider col) {
+		if (col.gameObject.tag == "raft") {
+			platformSpeed = 0;
+		}
+	}
+
 
 
 	// some getters

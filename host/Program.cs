@@ -67,16 +67,26 @@ public class Game
 		for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Step)); i++) Engine.Frame(Step);
 	}
 
-	// what the screen holds now
+	// what the screen shows now: the GUI on screen, then the scene's objects that are drawn, then the GUI buttons
 	public void Show()
 	{
 		foreach (GameObject go in Engine.objects.Where(o => o.activeInHierarchy))
 		{
+			Vector3 p = go.transform.position;
+			if (p.x < 0 || p.x >= 1 || p.y < 0 || p.y >= 1) continue;
 			GUIText text = (GUIText)go.GetComponent(typeof(GUIText));
 			GUITexture texture = (GUITexture)go.GetComponent(typeof(GUITexture));
-			if (text && text.enabled) Engine.Print("text " + go.name + ": " + text.text.Replace("\n", " "));
-			if (texture && texture.enabled && texture.texture) Engine.Print("texture " + go.name + ": " + texture.texture.name);
+			if (text && text.enabled && text.color.a > 0 && text.material.color.a > 0) Engine.Print("text " + go.name + ": " + text.text.Replace("\n", " "));
+			if (texture && texture.enabled && texture.color.a > 0)
+				Engine.Print("texture " + go.name + ": " + (texture.texture ? texture.texture.name : "blank") + (go.transform.localScale.x != 1 ? " width " + Number(go.transform.localScale.x) : ""));
+		}
+		foreach (GameObject go in Engine.objects.Where(o => o.activeInHierarchy && o.renderer && o.renderer.enabled))
+		{
+			Material material = go.renderer.material;
+			Engine.Print("object " + go.name + " at " + Number(go.transform.position.x) + " " + Number(go.transform.position.y) + (material.mainTexture ? " texture " + material.mainTexture.name : "") + (material.color.a < 1 ? " alpha " + Number(Math.Max(0, material.color.a)) : ""));
 		}
 		foreach (string label in GUI.buttons) Engine.Print("button: " + label);
 	}
+
+	private static string Number(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
 }

@@ -335,6 +335,7 @@ public class LevelTests : GameTest
 		Do("wait 1.5");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Null(GameObject.Find("story"));
+		Assert.Equal(0, Find<GUIText>("story_text").material.color.a);
 		NoErrors();
 	}
 

@@ -199,6 +199,7 @@ public class StoryLocal : MonoBehaviour {
 					Resources.UnloadUnusedAssets();
 					Time.timeScale = 1;
 					Destroy(gameObject);
+					yield break;
 
 				} else {
 					print("story visible");

@@ -331,8 +331,9 @@ namespace UnityEngine
 		}
 	}
 
-	// assets from the Resources folder beside the program: a .prefab lists child paths and component type
-	// names and loads as a GameObject; any other file is a blank placeholder whose extension gives its kind
+	// assets from the Resources folder beside the program: a .prefab lists child paths, component type names
+	// and the child's first state, and loads as a GameObject; any other file is a blank placeholder whose
+	// extension gives its kind
 	public static class Resources
 	{
 		public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -369,14 +370,28 @@ namespace UnityEngine
 					foreach (string part in parts[0].Split('/'))
 					{
 						Transform child = go.transform.Find(part);
-						if (child == null) { child = new GameObject(part).transform; child.parent = go.transform; }
+						if (child == null) { child = new GameObject(part).transform; child.parent = go.transform; child.localPosition = Vector3.zero; }
 						go = child.gameObject;
 					}
-				foreach (string typeName in parts.Skip(1))
+				foreach (string typeName in parts.Skip(1).Where(p => !p.Contains('=')))
 					go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).First(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t)));
+				foreach (string[] state in parts.Skip(1).Where(p => p.Contains('=')).Select(p => p.Split('=')))
+					SetState(go, state[0], state[1]);
 			}
 			Engine.loadingAsset = false;
 			return root;
+		}
+
+		// a child's first state after its component names: position=X,Y,Z texture=PATH alpha=A
+		private static void SetState(GameObject go, string key, string value)
+		{
+			GUITexture texture = go.GetComponent<GUITexture>();
+			GUIText text = go.GetComponent<GUIText>();
+			float[] n = value.Split(',').Select(v => { float f; float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f); return f; }).ToArray();
+			if (key == "position") go.transform.localPosition = new Vector3(n[0], n[1], n[2]);
+			else if (key == "texture") texture.texture = (Texture)Load(value, typeof(Texture));
+			else if (key == "alpha" && texture) texture.color = new Color(texture.color.r, texture.color.g, texture.color.b, n[0]);
+			else if (key == "alpha" && text) text.color = new Color(text.color.r, text.color.g, text.color.b, n[0]);
 		}
 
 		public static void UnloadUnusedAssets() { }

@@ -331,7 +331,7 @@ public class LevelTests : GameTest
 		Assert.StartsWith("In the almost impenetrable", Find<GUIText>("story_text").text);
 		Assert.Equal(x, Player.position.x);
 		Do("touch 640 360");
-		for (int i = 0; i < 6; i++) { Do("wait 0.03"); if (i == 1) Do("release"); Console.WriteLine("a " + Find<StoryLocal>("story").currentScreen + " " + Time.realtimeSinceStartup + " " + Find<GUITexture>("story/story_screen").color.a + " " + Input.touchCount + " " + (Input.touchCount > 0 ? Input.GetTouch(0).phase.ToString() : "")); }
+		for (int i = 0; i < 6; i++) { Do("wait 0.03"); if (i == 1) Do("release"); }
 		Do("wait 1.5");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Null(GameObject.Find("story"));

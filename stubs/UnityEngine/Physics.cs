@@ -107,11 +107,10 @@ namespace UnityEngine
 				if (!c.isTrigger) continue;
 				Vector3 cmin, cmax;
 				c.Box(out cmin, out cmax);
-				string message = null;
-				if (inside.Contains(c)) message = Overlaps(c) ? "OnTriggerStay" : null;
-				else if (swept.Exists(b => Overlap(b[0], b[1], cmin, cmax))) { inside.Add(c); message = "OnTriggerEnter"; }
-				if (message != null) Trigger(c, message);
-				if (inside.Contains(c) && !Overlaps(c)) { inside.Remove(c); Trigger(c, "OnTriggerExit"); }
+				bool now = Overlaps(c);
+				if (inside.Contains(c)) { if (now) Trigger(c, "OnTriggerStay"); }
+				else if (swept.Exists(b => Overlap(b[0], b[1], cmin, cmax))) { inside.Add(c); Trigger(c, "OnTriggerEnter"); }
+				if (!now && inside.Remove(c)) Trigger(c, "OnTriggerExit");
 			}
 		}
 

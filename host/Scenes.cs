@@ -36,7 +36,7 @@ public static class Scenes
 		return box;
 	}
 
-	// the level map: markers "Level 1" to "Level 21" on layer 9, the home object on layer 8
+	// the level map: markers "Level 1" to "Level 21" on layer 9, the home object and behind it the map on layer 8
 	private static void LevelMap()
 	{
 		Transform cam = Make("cam", new Vector3(0, 0, -10), null, typeof(Camera), typeof(LevelMain), typeof(AudioSource));
@@ -58,6 +58,7 @@ public static class Scenes
 			controller.timesNeeded = (level - 11) / 3;
 		}
 		Box(Make("home", new Vector3(50, -28, 0), null), Vector3.zero, new Vector3(6, 6, 4), false, "Finish", 8);
+		Box(Make("map", new Vector3(0, 0, 5), null), Vector3.zero, new Vector3(140, 100, 2), false, null, 8);
 	}
 
 	// one layout for all levels; level 11, the last story level, adds the shot at Gessler and the end story

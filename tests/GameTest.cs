@@ -50,11 +50,11 @@ public abstract class GameTest : IDisposable
 		for (int i = 0; i < 300 && !condition(); i++) game.Execute("wait 0.03");
 	}
 
-	// taps on when the story screen has faded in
+	// taps on when the story screen has faded in; its fade-out begins
 	protected void TapTheStory()
 	{
 		FadedIn();
-		Do("tap 640 360");
+		Do("tap 640 360", "wait 0.1");
 	}
 
 	protected void FadedIn()

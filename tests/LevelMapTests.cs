@@ -87,8 +87,10 @@ public class LevelMapTests : GameTest
 		Assert.Equal(32 - 23 * 0.2f, Camera.main.orthographicSize, 2);
 		Do("touch 640 360", "wait 0.1", "move -200 0", "wait 0.1", "release", "wait 0.1");
 		Assert.Equal(0.4f * 0.2f * 29, Camera.main.transform.position.x, 2);
+		Vector3 spot = Camera.main.ScreenPointToRay(new Vector3(520, 500, 0)).origin;
 		Do("tap 520 500", "tap 520 500", "wait 2");
 		Assert.True(Camera.main.orthographicSize < 10);
+		Assert.Equal(spot.y / 21 * 20, Camera.main.transform.position.y, 1);
 		Do("tap 520 500", "tap 520 500", "wait 2");
 		Assert.True(Camera.main.orthographicSize > 31);
 		Assert.Equal(1, PanelX);

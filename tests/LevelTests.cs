@@ -258,6 +258,21 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void APlatformGoingDownToTheRightReachesItsTargetAndComesBack()
+	{
+		Start("level_01");
+		Transform lift = new GameObject("lift").transform;
+		lift.position = new Vector3(0, 10, 0);
+		new GameObject("target").transform.parent = lift;
+		lift.Find("target").localPosition = new Vector3(4, -2, 0);
+		lift.gameObject.AddComponent<PlatformController>();
+		Until(() => lift.position == new Vector3(4, 8, 0));
+		Assert.Equal(new Vector3(4, 8, 0), lift.position);
+		Until(() => lift.position == new Vector3(0, 10, 0));
+		Assert.Equal(new Vector3(0, 10, 0), lift.position);
+	}
+
+	[Fact]
 	public void FinishSavesTheProgress()
 	{
 		Start("level_02", ("currentTime1", 500));

@@ -116,7 +116,7 @@ public class LevelMain : MonoBehaviour {
 								factorZ += pinchZoom/500;
 								factorZ = Mathf.Clamp(factorZ, 0, 1);
 							}
-							pinchLastDelta = pinchDelta;
+							pinchLastDelta = stillTouch ? pinchDelta : 0;
 						}
 					}else{
 						//die bewegung des fingers wird genommen
@@ -216,7 +216,7 @@ public class LevelMain : MonoBehaviour {
 	
 		if (Physics.Raycast (ray.origin, ray.direction * 20,  out hit,  Mathf.Infinity, 2<<7)) {
 			targetX = Mathf.Clamp(hit.point.x/32, -1, 1);
-			targetY = Mathf.Clamp(hit.point.z/21, -1, 1);
+			targetY = Mathf.Clamp(hit.point.y/21, -1, 1);
 		}
 		
 		isTarget = true;

@@ -106,7 +106,8 @@ public class Menu : MonoBehaviour {
 		
 		url = "http://studio.example/nordwand/winners_devilsbridge.php";
 		
-		if (PlayerPrefs.GetInt("isUpgrade") == 1) {
+		bool upgrade = PlayerPrefs.GetInt("isUpgrade") == 1;
+		if (upgrade) {
 			StartCoroutine("ChangeMenu","info");
 			PlayerPrefs.SetInt("isUpgrade",0);
 		}
@@ -228,7 +229,7 @@ public class Menu : MonoBehaviour {
 		
 		((GUITexture)infoScreen.Find("info").GetComponent(typeof(GUITexture))).texture = lang == 0 ? (Texture2D)Resources.Load("main/support_bg") : (Texture2D)Resources.Load("main/support_bg_en");
 		
-		StartCoroutine("StartGame");
+		if (!upgrade) StartCoroutine("StartGame");
 
 	}
 	

@@ -16,7 +16,7 @@ public class PlatformController : MonoBehaviour {
 	public virtual void Start () {
 		start = transform.position;
 		target = transform.Find("target").position;
-		if((start-target).x != 0) if((start-target).y != 0) speedFactor = (start-target).y/(start-target).x;
+		if((start-target).x != 0) if((start-target).y != 0) speedFactor = Mathf.Abs((start-target).y/(start-target).x);
 	}
 
 	// Update is called once per frame

@@ -65,6 +65,8 @@ public class PlayerGameOver : MonoBehaviour
 
 	private float screenHeight;
 
+	private bool isLeaving;
+
 	public PlayerGameOver()
 	{
 		this.bAlpha = 0.5f;
@@ -114,7 +116,7 @@ public class PlayerGameOver : MonoBehaviour
 	{
 		count = Input.touchCount;
 		t = 0;
-		while (t < count)
+		while (t < count && !isLeaving)
 		{
 			touch = Input.GetTouch(t);
 			stillTouch = touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled;
@@ -171,6 +173,7 @@ public class PlayerGameOver : MonoBehaviour
 
 	public virtual IEnumerator Menu(string type)
 	{
+		isLeaving = true;
 		audio.PlayOneShot(button, effect);
 		Time.timeScale = 1f;
 		bAlpha = 0f;

@@ -276,10 +276,11 @@ public class PlayerStats : MonoBehaviour
 		} 
 	}
 	public virtual System.Collections.IEnumerator WalkAway(){
-		enemyController.Patrouille(false);
+		EnemyController enemy = enemyController;
+		enemy.Patrouille(false);
 		yield return new WaitForSeconds(1);
-		if(lasthit + 0.5f < Time.time) 
-			enemyController.Patrouille(true);
+		if(enemy != enemyController || lasthit + 0.5f < Time.time) 
+			enemy.Patrouille(true);
 	}	
 	/************* AddLife() *************/
 	public virtual void AddLife(int n)

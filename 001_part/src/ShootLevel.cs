@@ -26,7 +26,7 @@ public class ShootLevel : MonoBehaviour
 	}
 	/*********************** OnDisable() *************************/
 	public virtual void OnDisable (){
-		if(!isParent) {
+		if(!isParent && !gameObject.activeSelf) {
 			shootLevel.Kill();
 		}
 		

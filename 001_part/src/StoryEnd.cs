@@ -119,7 +119,7 @@ public class StoryEnd : MonoBehaviour {
 			alpha = Mathf.SmoothDamp(alpha, 0.5f, ref zero, 0.5f);
 			if(alpha > 0.49f) alpha = 0.5f;
 		} else if(!visible && alpha > 0.0f) {
-			alpha = Mathf.SmoothDamp(alpha, zero, ref zero, 0.5f);
+			alpha = Mathf.SmoothDamp(alpha, 0.0f, ref zero, 0.5f);
 			if(alpha < 0.01f) alpha = 0.0f;
 		}
 

@@ -50,7 +50,10 @@ public class StoryLocal : MonoBehaviour {
 				touch = Input.GetTouch(t);
 				if(touch.phase == TouchPhase.Began) touchID = t;
 				if(touch.phase == TouchPhase.Ended && touchID == t) {
-					if(storyGUI.color.a == 0.5f) StartCoroutine(Story());
+					if(storyGUI.color.a == 0.5f && canStory) {
+						lastTime = Time.realtimeSinceStartup;
+						StartCoroutine(Story());
+					}
 				}
 			}
 		}

@@ -48,7 +48,7 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public int layer;
-		internal bool activeSelf = true;
+		public bool activeSelf { get; internal set; } = true;
 		internal bool asset;
 		internal List<Component> components = new List<Component>();
 		public Transform transform;

@@ -41,6 +41,7 @@ public class LevelTests : GameTest
 		Assert.True(Player.position.x > 0.5f);
 		Assert.InRange(Player.eulerAngles.y, 30, 91);
 		Assert.True(animation.IsPlaying("walk"));
+		Assert.Equal(8, Find<PlayerController>("tell_player").GetSpeed(), 1);
 		Do("wait 1.5");
 		Assert.True(animation.IsPlaying("run"));
 		Assert.InRange(GameObject.Find("camera").transform.position.x, Player.position.x - 6, Player.position.x);

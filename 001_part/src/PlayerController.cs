@@ -4,7 +4,7 @@ using System.Collections;
 public class PlayerController : MonoBehaviour {
 	public int walkSpeed = 8;
 	private int runSpeed = 15;
-	private float runAfter;
+	private float runAfter = 1;
 	private float jumpHeight = 8;
 	private float extraJumpHeight = 16;
 	private int gravity = 60;

@@ -119,7 +119,7 @@ public static class Scenes
 		Box(line, new Vector3(0, 5, 0), new Vector3(0.5f, 10, 4), true, null);
 		line.GetComponent<RecordLineScript>().tafeln = boards;
 		Make("resetPlayerPos", Vector3.zero, null, typeof(ResetPlayerPos));
-		Make("ralrivel", Vector3.zero, null, typeof(Ralrivel));
+		Make("progressLog", Vector3.zero, null, typeof(ProgressLog));
 		if (level != 11) return;
 
 		// the last story level: shoot Gessler three times (into the scene), then the end story

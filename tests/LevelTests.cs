@@ -377,7 +377,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void KeyFPutsThePlayerBackAndRalrivelLogsTheProgress()
+	public void KeyFPutsThePlayerBackAndTheProgressIsLogged()
 	{
 		Start("level_01", ("played9", 1), ("currentPoints10", 3));
 		Assert.Contains("played: 1", output.ToString());

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Ralrivel : MonoBehaviour {
+public class ProgressLog : MonoBehaviour {
 
 	// Use this for initialization
 	public virtual void Start () {

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -132,26 +131,24 @@ public class PlayerGUI : MonoBehaviour
 
 	public virtual void Update()
 	{
-		buttonLeft.texture = ((inputController.GetOutputX() != -1) ? ((Texture)controllerButtonLeft[0]) : ((Texture)controllerButtonLeft[1]));
-		buttonRight.texture = ((inputController.GetOutputX() != 1) ? ((Texture)controllerButtonRight[0]) : ((Texture)controllerButtonRight[1]));
-		buttonShoot.texture = ((!inputController.GetOutputShoot()) ? ((Texture)controllerButtonShoot[0]) : ((Texture)controllerButtonShoot[1]));
-		buttonJump.texture = ((!inputController.GetOutputJump()) ? ((Texture)controllerButtonJump[0]) : ((Texture)controllerButtonJump[1]));
+		buttonLeft.texture = (inputController.GetOutputX() != -1) ? controllerButtonLeft[0] : controllerButtonLeft[1];
+		buttonRight.texture = (inputController.GetOutputX() != 1) ? controllerButtonRight[0] : controllerButtonRight[1];
+		buttonShoot.texture = (!inputController.GetOutputShoot()) ? controllerButtonShoot[0] : controllerButtonShoot[1];
+		buttonJump.texture = (!inputController.GetOutputJump()) ? controllerButtonJump[0] : controllerButtonJump[1];
 		bolts.text = playerStats.GetBolts().ToString();
 		time.text = playerStats.GetCurrentTimeParsed();
 		spawnLife.text = playerStats.GetSpawnLife().ToString();
-		points.text = RuntimeServices.op_Addition(transform.position.x.ToString("F0"), "m");
-		if (transform.position.x > (float)PlayerPrefs.GetInt("record"))
+		points.text = transform.position.x.ToString("F0") + "m";
+		if (transform.position.x > PlayerPrefs.GetInt("record"))
 		{
 			PlayerPrefs.SetInt("record", (int)transform.position.x);
 		}
-		float num = (float)playerStats.GetLife() * startLife / 10f;
 		Vector3 localScale = lifeFull.transform.localScale;
-		float num2 = (localScale.x = num);
-		Vector3 vector = (lifeFull.transform.localScale = localScale);
-		float num3 = 0.095f + lifeFull.transform.localScale.x / 2f;
+		localScale.x = playerStats.GetLife() * startLife / 10f;
+		lifeFull.transform.localScale = localScale;
 		Vector3 position = lifeFull.transform.position;
-		float num4 = (position.x = num3);
-		Vector3 vector2 = (lifeFull.transform.position = position);
+		position.x = 0.095f + lifeFull.transform.localScale.x / 2f;
+		lifeFull.transform.position = position;
 		if (!loading)
 		{
 			return;
@@ -159,10 +156,9 @@ public class PlayerGUI : MonoBehaviour
 		if (alpha > 0.01f)
 		{
 			alpha = Mathf.SmoothDamp(alpha, 0f, ref zero, 0.5f);
-			float num5 = alpha;
 			Color color = black.color;
-			float num6 = (color.a = num5);
-			Color color2 = (black.color = color);
+			color.a = alpha;
+			black.color = color;
 		}
 		else
 		{

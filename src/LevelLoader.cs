@@ -182,7 +182,7 @@ public class LevelLoader : MonoBehaviour {
 		gui.position = guiPos;
 	
 		//ein smoothes einblenden
-       StartCoroutine_Auto(Fade(false));
+       StartCoroutine(Fade(false));
 	}
 	
 	public virtual void  Select ( int level ,   bool unlocked ,   string unlockText  ){
@@ -273,7 +273,7 @@ public class LevelLoader : MonoBehaviour {
 		}
 	   
 		blackGUI.texture = loadingScreen;
-	   StartCoroutine_Auto(Fade(true));
+	   StartCoroutine(Fade(true));
 	   
 	   LevelMain.canTouch = false;
 	   
@@ -284,7 +284,7 @@ public class LevelLoader : MonoBehaviour {
 	}
 	public virtual IEnumerator Home (){
 	  blackGUI.texture = loadingScreen;
-	  StartCoroutine_Auto(Fade(true));
+	  StartCoroutine(Fade(true));
 
       yield return new WaitForSeconds (2.5f);
       Application.LoadLevel("menu");

@@ -93,7 +93,7 @@ public class LevelMain : MonoBehaviour {
 					touchBack = SetTouch(screenWidth/100*0, screenWidth/100*50, screenHeight/100*0, screenHeight/100*100);
 					
 					if(touchPlay && !stillTouch){
-						StartCoroutine_Auto(levelLoader.Play());
+						StartCoroutine(levelLoader.Play());
 						audio.PlayOneShot(button, effect);
 					}
 					
@@ -128,7 +128,7 @@ public class LevelMain : MonoBehaviour {
 							pinchLastDelta = 0;
 							
    						if(canClick && Time.time-lastClick < 0.5f){
-		                  StartCoroutine_Auto(onDoubleClick());
+		                  StartCoroutine(onDoubleClick());
    							canClick = false;
    						}else if(!isMoved){
 								lastClick = Time.time;
@@ -206,7 +206,7 @@ public class LevelMain : MonoBehaviour {
 			canClick = true;
 		}else if (Physics.Raycast (ray.origin, ray.direction * 20,  out hit,  Mathf.Infinity,  2<<7) && hit.transform.tag == "Finish") {
 			audio.PlayOneShot(button, effect);
-			StartCoroutine_Auto(levelLoader.Home());
+			StartCoroutine(levelLoader.Home());
 		}
 	}
 	

@@ -128,7 +128,7 @@ public class PlayerGameOver : MonoBehaviour
 				menu.texture = menuBtn[1];
 				if (!stillTouch)
 				{
-					StartCoroutine_Auto(Menu("level"));
+					StartCoroutine(Menu("level"));
 				}
 			}
 			else
@@ -140,7 +140,7 @@ public class PlayerGameOver : MonoBehaviour
 				restart.texture = restartBtn[1];
 				if (!stillTouch)
 				{
-					StartCoroutine_Auto(Menu("restart"));
+					StartCoroutine(Menu("restart"));
 				}
 			}
 			else
@@ -152,7 +152,7 @@ public class PlayerGameOver : MonoBehaviour
 				upgrade.texture = upgradeBtn[1];
 				if (!stillTouch)
 				{
-					StartCoroutine_Auto(Menu("upgrade"));
+					StartCoroutine(Menu("upgrade"));
 				}
 			}
 			else

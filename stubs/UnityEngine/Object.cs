@@ -188,7 +188,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
 		// by method name, with one argument or none
 		public Coroutine StartCoroutine(string methodName, object value = null)

@@ -243,7 +243,7 @@ public class Menu : MonoBehaviour {
 			touch = Input.GetTouch(t);
 			stillTouch = (touch.phase != TouchPhase.Ended) && (touch.phase != TouchPhase.Canceled) ? true:false;
 			if (info || options || credits || story) {
-				// Zur√ºck Button
+				// Zurück Button
 				touchBack = SetTouch(screenWidth/100*70,screenWidth/100*100,screenHeight/100*0,screenHeight/100*30);
 				if (touchBack) {
 					backGUI.texture = backBtn[1];
@@ -382,52 +382,42 @@ public class Menu : MonoBehaviour {
 			yield return null;
 		}
 		
-		var a = 0;
-		Color Color0 = txtRestore.color;
-		Color0.a = a;
-		txtRestore.color = Color0;
-		var n = 0;
-		Color Color1 = rateGUI.color;
-		Color1.a = n;
-		rateGUI.color = Color1;
-		var y = 0;
-		Color Color2 = buyGUI.color;
-		Color2.a = y;
-		buyGUI.color = Color2;
-		var z = 0;
-		Color Color3 = restoreGUI.color;
-		Color3.a = z;
-		restoreGUI.color = Color3;
-		var b = 1;
-		Vector3 vector0 = optionsScreen.position;
-		vector0.y = b;
-		optionsScreen.position = vector0;
-		var c = 1;
-		Vector3 vector1 = infoScreen.position;
-		vector1.y = c;
-		infoScreen.position = vector1;
-		var e = 1;
-		Vector3 vector2 = menuScreen.position;
-		vector2.y = e;
-		menuScreen.position = vector2;
-		var g = 1;
-		Color Color4 = backGUI.color;
-		Color4.a = g;
-		backGUI.color = Color4;
+		Color txtRestoreColor = txtRestore.color;
+		txtRestoreColor.a = 0;
+		txtRestore.color = txtRestoreColor;
+		Color rateColor = rateGUI.color;
+		rateColor.a = 0;
+		rateGUI.color = rateColor;
+		Color buyColor = buyGUI.color;
+		buyColor.a = 0;
+		buyGUI.color = buyColor;
+		Color restoreColor = restoreGUI.color;
+		restoreColor.a = 0;
+		restoreGUI.color = restoreColor;
+		Vector3 optionsPos = optionsScreen.position;
+		optionsPos.y = 1;
+		optionsScreen.position = optionsPos;
+		Vector3 infoPos = infoScreen.position;
+		infoPos.y = 1;
+		infoScreen.position = infoPos;
+		Vector3 menuPos = menuScreen.position;
+		menuPos.y = 1;
+		menuScreen.position = menuPos;
+		Color backColor = backGUI.color;
+		backColor.a = 1;
+		backGUI.color = backColor;
 		
 		if (type=="menu") {
 			info = false;
 			options = false;
 			credits = false;
 			story = false;
-			var h = 0;
-			Vector3 vector3 = menuScreen.position;
-			vector3.y = h;
-			menuScreen.position = vector3;
-			var h1 = 0;
-			Color Color5 = backGUI.color;
-			Color5.a = h1;
-			backGUI.color = Color5;
+			menuPos = menuScreen.position;
+			menuPos.y = 0;
+			menuScreen.position = menuPos;
+			backColor = backGUI.color;
+			backColor.a = 0;
+			backGUI.color = backColor;
 			bgGUI.texture = menuBG[0];
 		}
 		else if (type=="start") Application.LoadLevel("level");		
@@ -443,41 +433,35 @@ public class Menu : MonoBehaviour {
 		}
 		else if (type=="info") {
 			info = true;
-			var i = 0;
-			Vector3 vector5 = infoScreen.position;
-			vector5.y = i;
-			infoScreen.position = vector5;
+			infoPos = infoScreen.position;
+			infoPos.y = 0;
+			infoScreen.position = infoPos;
 			bgGUI.texture = menuBG[1];
-			var i1 = 0;
-			Color Color6 = buyGUI.color;
-			Color6.a = i1;
-			buyGUI.color = Color6;
-			var i2 = 1;
-			Color Color7 = txtRestore.color;
-			Color7.a = i2;
-			txtRestore.color = Color7;
+			buyColor = buyGUI.color;
+			buyColor.a = 0;
+			buyGUI.color = buyColor;
+			txtRestoreColor = txtRestore.color;
+			txtRestoreColor.a = 1;
+			txtRestore.color = txtRestoreColor;
 			txtRestore.text = lang == 0 ? "*Restoren sie das Produkt wenn sie es bereits erworben haben" : "restore the product if you already buyed it";
-			var i3 = 1;
-			Color Color8 = restoreGUI.color;
-			Color8.a = i3;
-			restoreGUI.color = Color8;
+			restoreColor = restoreGUI.color;
+			restoreColor.a = 1;
+			restoreGUI.color = restoreColor;
 		}
 		else if (type=="options") {
 			options = true;
 			bgGUI.texture = menuBG[2];
-			var j = 0;
-			Vector3 vector4 = optionsScreen.position;
-			vector4.y = j;
-			optionsScreen.position = vector4;
+			optionsPos = optionsScreen.position;
+			optionsPos.y = 0;
+			optionsScreen.position = optionsPos;
 			
 		}
 		else if (type=="credits") {
 			credits = true;
 	 		bgGUI.texture = menuBG[3];
-			var k = 1;
-			Color Color9 = rateGUI.color;
-			Color9.a = k;
-			rateGUI.color = Color9;
+			rateColor = rateGUI.color;
+			rateColor.a = 1;
+			rateGUI.color = rateColor;
 		}
 		else if (type=="story") {
 			story = true;
@@ -506,9 +490,9 @@ public class Menu : MonoBehaviour {
 	
 	public void OnGUI () {
 		// UI-BUTTONS
-		Color Color10 = GUI.color;
-		Color10.a = 1;
-		GUI.color = Color10;
+		Color guiColor = GUI.color;
+		guiColor.a = 1;
+		GUI.color = guiColor;
 
 		// Shop Buttons
 		if (info) {
@@ -537,9 +521,9 @@ public class Menu : MonoBehaviour {
 			sound = GUI.HorizontalSlider (new Rect(screenWidth/100*15, screenHeight/100*50, screenWidth/100*70, screenHeight/100*20), sound, 0, 1, styleSlider, styleThumbSound);											
 		}		
 		
-		Color Color11 = GUI.color;
-		Color11.a = alpha;
-		GUI.color = Color11;
+		guiColor = GUI.color;
+		guiColor.a = alpha;
+		GUI.color = guiColor;
 		GUI.DrawTexture(new Rect(0,0,screenWidth,screenHeight), black);
 	}
 }

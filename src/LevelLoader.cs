@@ -296,18 +296,16 @@ public class LevelLoader : MonoBehaviour {
 	   if(type){
 			while(alpha < 0.5f){
 				alpha += Time.deltaTime/2;
-				float alphaIn = alpha;
 				Color colorIn = blackGUI.color;
-				colorIn.a = alphaIn;
+				colorIn.a = alpha;
 				blackGUI.color = colorIn;
 				yield return null;
 			}
 		}else{
 			while(alpha > 0){
 				alpha -= Time.deltaTime/2;
-				float alphaOut = alpha;
 				Color colorOut = blackGUI.color;
-				colorOut.a = alphaOut;
+				colorOut.a = alpha;
 				blackGUI.color = colorOut;
 				yield return null;
 			}

@@ -106,10 +106,9 @@ public class PlayerGameOver : MonoBehaviour
 		restart.texture = restartBtn[0];
 		upgrade.texture = upgradeBtn[0];
 		Time.timeScale = 0f;
-		int num = 1;
 		Vector3 position = playerGUI.position;
-		float num2 = (position.y = num);
-		Vector3 vector = (playerGUI.position = position);
+		position.y = 1;
+		playerGUI.position = position;
 	}
 
 	public virtual void Update()
@@ -161,13 +160,12 @@ public class PlayerGameOver : MonoBehaviour
 			}
 			t++;
 		}
-		if (!(bAlpha >= 0.49f))
+		if (bAlpha < 0.49f)
 		{
 			bAlpha = Mathf.SmoothDamp(bAlpha, 0.5f, ref zero, 0.5f);
-			float num2 = bAlpha;
 			Color color = black.color;
-			float num3 = (color.a = num2);
-			Color color2 = (black.color = color);
+			color.a = bAlpha;
+			black.color = color;
 		}
 	}
 

@@ -130,22 +130,19 @@ public class StoryEnd : MonoBehaviour {
 			if(touch.phase == TouchPhase.Ended && touchID == t) StartCoroutine(Story());
 		}
 
-		var tdTimes2 = alpha*2;
 		var cTextColor = storyTextGUI.material.color;
-		cTextColor.a = tdTimes2;
+		cTextColor.a = alpha*2;
 		storyTextGUI.material.color = cTextColor;
 
-		var tdAlpha = alpha;
 		var cColor = storyGUI.color;
-		cColor.a = tdAlpha;
+		cColor.a = alpha;
 		storyGUI.color = cColor;
 	}
 
 	public IEnumerator Story () {
 		
-		var tdAlpha2 = 0.5f;
 		var cBlack = blackGUI.color;
-		cBlack.a = tdAlpha2;
+		cBlack.a = 0.5f;
 		blackGUI.color = cBlack;
 		visible = false;
 

@@ -154,15 +154,13 @@ public class StoryLocal : MonoBehaviour {
 		if(currentScreen == totalScreen) {
 			audioSource.clip = soundOld;
 			audioSource.Play();
-			var tdAlpha10 = 0;
 			var cBlack2 = blackGUI.color;
-			cBlack2.a = tdAlpha10;
+			cBlack2.a = 0;
 			blackGUI.color = cBlack2;
 
 		} else {
-			var tdAlpha2 = 0.5f;
 			var cBlack = blackGUI.color;
-			cBlack.a = tdAlpha2;
+			cBlack.a = 0.5f;
 			blackGUI.color = cBlack;
 		}
 
@@ -176,14 +174,12 @@ public class StoryLocal : MonoBehaviour {
 				f += Time.realtimeSinceStartup - lastTime;
 				alpha = visible ? Mathf.Lerp(0.0f, 0.5f, f): Mathf.Lerp(0.5f, 0.0f, f);
 
-				var tdTimes = alpha*2;
 				var cTextColor = storyTextGUI.material.color;
-				cTextColor.a = tdTimes;
+				cTextColor.a = alpha*2;
 				storyTextGUI.material.color = cTextColor;
 
-				var tdAlpha = alpha;
 				var cColor = storyGUI.color;
-				cColor.a = tdAlpha;
+				cColor.a = alpha;
 				storyGUI.color = cColor;
 
 				lastTime = Time.realtimeSinceStartup;

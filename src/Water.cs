@@ -5,11 +5,8 @@ public class Water : MonoBehaviour {
 
 	public void Update() {
 		
-		float _TdTimes_3_2;
-		Vector2 _TdVec10_3_4;
-		_TdVec10_3_4 = this.renderer.material.mainTextureOffset;
-			_TdTimes_3_2 = this.renderer.material.mainTextureOffset.y + Time.deltaTime / 20;
-		_TdVec10_3_4.y = _TdTimes_3_2;
-		this.renderer.material.mainTextureOffset = _TdVec10_3_4;
+		Vector2 offset = this.renderer.material.mainTextureOffset;
+		offset.y = this.renderer.material.mainTextureOffset.y + Time.deltaTime / 20;
+		this.renderer.material.mainTextureOffset = offset;
 	}
 }

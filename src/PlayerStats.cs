@@ -151,7 +151,7 @@ public class PlayerStats : MonoBehaviour
         else if (col_tag == "clock") 
 		{
 			PlayerStats.currentTime -= 10f;
-			if (!(PlayerStats.currentTime >= 0)) {
+			if (PlayerStats.currentTime < 0) {
 				PlayerStats.currentTime = 0f;
 			}
 			audio.PlayOneShot(clockSound, effect);
@@ -193,42 +193,26 @@ public class PlayerStats : MonoBehaviour
 		inputController.enabled = false;
 		yield return new WaitForSeconds(0.10f);
 		Component[] allChildren = gameObject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-		int i = 0;
-		Component[] arr = allChildren;
-		int len = arr.Length;
-		while (i < len) 
+		foreach (Renderer child in allChildren)
 		{
-			((Renderer)((SkinnedMeshRenderer)arr[i])).enabled = false;
-			i += 1;
+			child.enabled = false;
 		}
 		
 		Component[] allChildren2 = gameObject.GetComponentsInChildren(typeof(MeshRenderer));
-		int j = 0;
-		Component[] arr2 = allChildren2;
-		int len2 = arr2.Length;
-		while (j < len2) 
+		foreach (Renderer child in allChildren2)
 		{
-			((Renderer)((MeshRenderer)arr2[j])).enabled = false;
-			j++;
+			child.enabled = false;
 		}
 		gameObject.transform.position = new Vector3(thirdLastPlatform.transform.position.x, thirdLastPlatform.transform.position.y+2, thirdLastPlatform.transform.position.z);
 		yield return new WaitForSeconds(1);
 		Instantiate(Resources.Load("items/parsys_cloud"), new Vector3(this.transform.position.x, this.transform.position.y+1, this.transform.position.z), Quaternion.identity);
-    	int k = 0;
-		Component[] arr3 = allChildren;
-		int len3 = arr3.Length;
-		while (k < len3) 
+		foreach (Renderer child in allChildren)
 		{
-			((Renderer)((SkinnedMeshRenderer)arr3[k])).enabled = true;
-			k += 1;
+			child.enabled = true;
 		}
-    	int l = 0;
-		Component[] arr4 = allChildren2;
-		int len4 = arr4.Length;
-		while (l < len4) 
+		foreach (Renderer child in allChildren2)
 		{
-			((Renderer)((MeshRenderer)arr4[l])).enabled = true;
-			l += 1;
+			child.enabled = true;
 		}
 		((Collider)gameObject.GetComponent(typeof(CharacterController))).enabled = true;
 		inputController.enabled = true;

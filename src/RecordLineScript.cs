@@ -16,16 +16,15 @@ public class RecordLineScript : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("record") > 1627)
 		{
-			int maxX = 2000;
 			Vector3 maxPos = this.transform.position;
-			maxPos.x = maxX;
+			maxPos.x = 2000;
 			this.transform.position = maxPos;
 		}
 		foreach (Transform tafelnChild in tafeln)
 		{
-			if ((bool)tafelnChild)
+			if (tafelnChild)
 			{
-				if (!(tafelnChild.position.x + 20f >= (float)PlayerPrefs.GetInt("record")))
+				if (tafelnChild.position.x + 20f < PlayerPrefs.GetInt("record"))
 				{
 					tafelnChild.gameObject.SetActive(false);
 				}
@@ -39,12 +38,11 @@ public class RecordLineScript : MonoBehaviour
 	{
 		if (other.tag == "Player")
 		{
-			GameObject target = this.gameObject;
 			Hashtable args = new Hashtable();
 			args.Add("alpha", 0);
 			args.Add("time", 0.5f);
 			args.Add("delay", 1);
-			iTween.ColorTo(target, args);
+			iTween.ColorTo(this.gameObject, args);
 		}
 	}
 }

@@ -144,7 +144,7 @@ public class PlayerGUI : MonoBehaviour
 			PlayerPrefs.SetInt("record", (int)transform.position.x);
 		}
 		Vector3 localScale = lifeFull.transform.localScale;
-		localScale.x = playerStats.GetLife() * startLife / 10f;
+		localScale.x = playerStats.GetLife() * startLife / playerStats.maxLife;
 		lifeFull.transform.localScale = localScale;
 		Vector3 position = lifeFull.transform.position;
 		position.x = 0.095f + lifeFull.transform.localScale.x / 2f;

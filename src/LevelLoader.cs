@@ -159,8 +159,8 @@ public class LevelLoader : MonoBehaviour {
 			currentTime[i] = PlayerPrefs.GetInt("currentTime"+i, 0);
 			targetTime[i] = PlayerPrefs.GetInt("targetTime"+i, 0);
 			
-			played[i] = (PlayerPrefs.GetInt("played"+i, 0) == 1)?true:false;
-			apple[i] = (PlayerPrefs.GetInt("apple"+i, 0) == 1)?true:false;
+			played[i] = PlayerPrefs.GetInt("played"+i, 0) == 1;
+			apple[i] = PlayerPrefs.GetInt("apple"+i, 0) == 1;
 			
 			currentPointsTotal += currentPoints[i];
 			targetPointsTotal += targetPoints[i];

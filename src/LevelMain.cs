@@ -86,7 +86,7 @@ public class LevelMain : MonoBehaviour {
 			for(t = 0; t < count; t++){
 				touch = Input.GetTouch(t);
 				
-				stillTouch = (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)?true:false;
+				stillTouch = touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled;
 				
 				if(selected){
 					touchPlay = SetTouch(screenWidth/100*50, screenWidth/100*100, screenHeight/100*0, screenHeight/100*50);
@@ -186,7 +186,7 @@ public class LevelMain : MonoBehaviour {
 	
 	public virtual bool SetTouch (float xmin ,   float xmax ,   float ymin ,   float ymax  ){
 		touchPos = touch.position;
-		return (touchPos.x > xmin && touchPos.x < xmax && touchPos.y > ymin && touchPos.y < ymax)?true:false;
+		return touchPos.x > xmin && touchPos.x < xmax && touchPos.y > ymin && touchPos.y < ymax;
 	}
 	
 	public virtual void onClick (){

@@ -241,7 +241,7 @@ public class Menu : MonoBehaviour {
 		count = Input.touchCount;
 		for(t=0;t<count;t++) {
 			touch = Input.GetTouch(t);
-			stillTouch = (touch.phase != TouchPhase.Ended) && (touch.phase != TouchPhase.Canceled) ? true:false;
+			stillTouch = touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled;
 			if (info || options || credits || story) {
 				// Zurück Button
 				touchBack = SetTouch(screenWidth/100*70,screenWidth/100*100,screenHeight/100*0,screenHeight/100*30);

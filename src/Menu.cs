@@ -90,9 +90,6 @@ public class Menu : MonoBehaviour {
 	private float screenHeight;
 	public GUIStyle buttonStyle;
 
-	public Menu() {
-	}
-	
 	public void Start () {
 
 		screenWidth = Screen.width;

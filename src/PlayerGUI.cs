@@ -48,7 +48,7 @@ public class PlayerGUI : MonoBehaviour
 
 	private bool visible;
 
-	private float alpha;
+	private float alpha = 0.5f;
 
 	private bool loading;
 
@@ -61,11 +61,6 @@ public class PlayerGUI : MonoBehaviour
 	private float screenHeight;
 
 	private float startLife;
-
-	public PlayerGUI()
-	{
-		this.alpha = 0.5f;
-	}
 
 	public virtual void Start()
 	{

@@ -45,7 +45,7 @@ public class PlayerGameOver : MonoBehaviour
 
 	private float zero;
 
-	private float bAlpha;
+	private float bAlpha = 0.5f;
 
 	private int lang;
 
@@ -66,11 +66,6 @@ public class PlayerGameOver : MonoBehaviour
 	private float screenHeight;
 
 	private bool isLeaving;
-
-	public PlayerGameOver()
-	{
-		this.bAlpha = 0.5f;
-	}
 
 	public virtual void Awake()
 	{

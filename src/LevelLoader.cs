@@ -65,7 +65,7 @@ public class LevelLoader : MonoBehaviour {
       
       levelMain = (LevelMain) GameObject.Find("cam").GetComponent(typeof(LevelMain));
 		
-		loadingRandom = (int) Mathf.Round(Random.Range(1, 7)); 
+		loadingRandom = Random.Range(1, 7); 
 		loadingScreen = (lang != 0)?(Texture2D) Resources.Load("level/laden_" + loadingRandom + "_en", typeof(Texture2D)): (Texture2D) Resources.Load("level/laden_" + loadingRandom, typeof(Texture2D));
 		
 		bgScreen = new Texture2D[2];

@@ -120,7 +120,7 @@ public class PlayerStats : MonoBehaviour
 		
 	}
 	/************* OnTriggerEnter() *************/
-	public virtual System.Collections.IEnumerator OnTriggerEnter(Collider col) 
+	public virtual IEnumerator OnTriggerEnter(Collider col) 
 	{
 		item = col.gameObject;
 		col_tag = item.tag;
@@ -186,7 +186,7 @@ public class PlayerStats : MonoBehaviour
 		}
 
 	}	
-	public virtual System.Collections.IEnumerator ResetPos() {
+	public virtual IEnumerator ResetPos() {
 		((Collider)gameObject.GetComponent(typeof(CharacterController))).enabled = false;
 		InputController.isInputAllowed = false;
 		yield return new WaitForSeconds(0.10f);
@@ -259,7 +259,7 @@ public class PlayerStats : MonoBehaviour
 			}
 		} 
 	}
-	public virtual System.Collections.IEnumerator WalkAway(){
+	public virtual IEnumerator WalkAway(){
 		EnemyController enemy = enemyController;
 		enemy.Patrouille(false);
 		yield return new WaitForSeconds(1);

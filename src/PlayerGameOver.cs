@@ -84,11 +84,11 @@ public class PlayerGameOver : MonoBehaviour
 		restartBtn = new Texture2D[2];
 		upgradeBtn = new Texture2D[2];
 		menuBtn[0] = (Texture2D)Resources.Load("playerMenu/button_menu", typeof(Texture2D));
-		restartBtn[0] = ((lang != 0) ? ((Texture2D)Resources.Load("playerMenu/button_restart_en", typeof(Texture2D))) : ((Texture2D)Resources.Load("playerMenu/button_restart", typeof(Texture2D))));
-		upgradeBtn[0] = ((lang != 0) ? ((Texture2D)Resources.Load("playerMenu/button_upgrade_en", typeof(Texture2D))) : ((Texture2D)Resources.Load("playerMenu/button_upgrade", typeof(Texture2D))));
+		restartBtn[0] = (lang != 0) ? (Texture2D)Resources.Load("playerMenu/button_restart_en", typeof(Texture2D)) : (Texture2D)Resources.Load("playerMenu/button_restart", typeof(Texture2D));
+		upgradeBtn[0] = (lang != 0) ? (Texture2D)Resources.Load("playerMenu/button_upgrade_en", typeof(Texture2D)) : (Texture2D)Resources.Load("playerMenu/button_upgrade", typeof(Texture2D));
 		menuBtn[1] = (Texture2D)Resources.Load("playerMenu/button_menu_active", typeof(Texture2D));
-		restartBtn[1] = ((lang != 0) ? ((Texture2D)Resources.Load("playerMenu/button_restart_en_active", typeof(Texture2D))) : ((Texture2D)Resources.Load("playerMenu/button_restart_active", typeof(Texture2D))));
-		upgradeBtn[1] = ((lang != 0) ? ((Texture2D)Resources.Load("playerMenu/button_upgrade_en_active", typeof(Texture2D))) : ((Texture2D)Resources.Load("playerMenu/button_upgrade_active", typeof(Texture2D))));
+		restartBtn[1] = (lang != 0) ? (Texture2D)Resources.Load("playerMenu/button_restart_en_active", typeof(Texture2D)) : (Texture2D)Resources.Load("playerMenu/button_restart_active", typeof(Texture2D));
+		upgradeBtn[1] = (lang != 0) ? (Texture2D)Resources.Load("playerMenu/button_upgrade_en_active", typeof(Texture2D)) : (Texture2D)Resources.Load("playerMenu/button_upgrade_active", typeof(Texture2D));
 		Debug.Log(restartBtn[0]);
 		Debug.Log(restartBtn[1]);
 		UnityEngine.Object.Instantiate(Resources.Load("playerMenu/playerGameOver"), Vector3.zero, Quaternion.identity);

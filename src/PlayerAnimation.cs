@@ -13,7 +13,7 @@ public class PlayerAnimation : MonoBehaviour {
 
 	// 2 -> home, 1-> right, -1 -> left
 	private float aiming;
-	const float AIM_HOME = 2;
+	public const float AIM_HOME = 2;
 	private bool startAiming;
 	private bool stopAiming;
 	private bool stillAiming;

@@ -394,7 +394,7 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	public virtual float GetAiming () {
-		return aiming ? inputXRaw : 2;
+		return aiming ? inputXRaw : PlayerAnimation.AIM_HOME;
 	}
 
 	public virtual void Main () {}

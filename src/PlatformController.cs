@@ -46,6 +46,4 @@ public class PlatformController : MonoBehaviour {
 	public virtual float GetOutput () {
 		return moveSpeed;
 	}
-
-	public virtual void Main () {}
 }

@@ -115,6 +115,4 @@ public class PlayerAnimation : MonoBehaviour {
 		animation.Stop();
 		animation.Play("idle");
 	}
-
-	public virtual void Main () {}
 }

@@ -396,6 +396,4 @@ public class PlayerController : MonoBehaviour {
 	public virtual float GetAiming () {
 		return aiming ? inputXRaw : PlayerAnimation.AIM_HOME;
 	}
-
-	public virtual void Main () {}
 }

@@ -161,8 +161,4 @@ public class PlayerGUI : MonoBehaviour
 			UnityEngine.Object.Destroy(playerGUI.Find("black").gameObject);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

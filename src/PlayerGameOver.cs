@@ -207,8 +207,4 @@ public class PlayerGameOver : MonoBehaviour
 		touchPos = touch.position;
 		return touchPos.x > xmin && touchPos.x < xmax && touchPos.y > ymin && touchPos.y < ymax;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -10,8 +10,4 @@ public class ProgressLog : MonoBehaviour {
 		Debug.Log("time: " + PlayerPrefs.GetInt("currentTime10") + " / " + PlayerPrefs.GetInt("targetTime10"));
 
 	}
-	
-	public virtual void Main () {
-	
-	}
 }

@@ -68,7 +68,7 @@ public class PlayerStats : MonoBehaviour
 	/************* Awake() *************/
 	public virtual void Awake()
 	{		
-		PlayerStats.currentTime = 0;
+		currentTime = 0;
 		currentLevel = int.Parse(Application.loadedLevelName.Substring(6));
 		// 10 is default
 		int a = Unibiller.GetPurchaseCount("com.minedex.eigernordwand2.1022029009"),
@@ -116,7 +116,7 @@ public class PlayerStats : MonoBehaviour
 	/************* Update() *************/
 	public virtual void Update () 
 	{
-		PlayerStats.currentTime += Time.deltaTime;
+		currentTime += Time.deltaTime;
 		
 	}
 	/************* OnTriggerEnter() *************/
@@ -150,9 +150,9 @@ public class PlayerStats : MonoBehaviour
         }
         else if (col_tag == "clock") 
 		{
-			PlayerStats.currentTime -= 10f;
-			if (PlayerStats.currentTime < 0) {
-				PlayerStats.currentTime = 0f;
+			currentTime -= 10f;
+			if (currentTime < 0) {
+				currentTime = 0f;
 			}
 			audio.PlayOneShot(clockSound, effect);
 			StartCoroutine(itemController.Kill(item.transform)); 
@@ -218,7 +218,7 @@ public class PlayerStats : MonoBehaviour
 		inputController.enabled = true;
 		yield return new WaitForSeconds(0.10f);
 		InputController.isInputAllowed = true;
-		PlayerStats.currentTime += 20;
+		currentTime += 20;
 	}	
 	/************* OnControllerColliderHit() *************/
 	public virtual void OnControllerColliderHit(ControllerColliderHit col)
@@ -340,7 +340,6 @@ public class PlayerStats : MonoBehaviour
 			PlayerPrefs.SetInt("masteredLevel", 1);
 		}
 		playerOverview.enabled = true;
-		return;
 	}
 	/************* Pause() *************/
 	public virtual void Pause(float delta)
@@ -350,59 +349,57 @@ public class PlayerStats : MonoBehaviour
 	public virtual void  BoltUsed() 
 	{
 		bolts--;
-		return;
 	}
 	public virtual void  AppleFound() 
 	{
 		appleSound = (AudioClip)Resources.Load("audio/apple");
 		audio.PlayOneShot(appleSound, effect);		
 		apple = true;
-		return;
 	}  
 	public virtual int GetCurrentPoints() 
 	{
-		return (points);
+		return points;
 	}
 	public virtual int GetTargetPoints() 
 	{	
-		return (targetPoints);
+		return targetPoints;
 	}
 	public virtual float GetCurrentTime() 
 	{
-		return (Mathf.Floor(currentTime));
+		return Mathf.Floor(currentTime);
 	}
 	public virtual float GetTargetTime() 
 	{
-		return (Mathf.Floor(targetTime));
+		return Mathf.Floor(targetTime);
 	}
 	public virtual string GetCurrentTimeParsed() 
 	{
-		seconds =  string.Format("{0:00}", (Mathf.Floor(currentTime % 60)));		
+		seconds =  string.Format("{0:00}", Mathf.Floor(currentTime % 60));		
 		return Mathf.Floor(currentTime/60) + ":" + seconds;
 	}
 	public virtual string GetTargetTimeParsed() 
 	{
-		seconds =  string.Format("{0:00}", Mathf.Floor((targetTime % 60)));
+		seconds =  string.Format("{0:00}", Mathf.Floor(targetTime % 60));
 		return Mathf.Floor(targetTime/60) + ":" + seconds;
 	}
 	public virtual int GetSpawnLife() 
 	{
-		return (spawnLife);
+		return spawnLife;
 	}
 	public virtual int GetLife() 
 	{
-		return (life);
+		return life;
 	}
 	public virtual int GetBolts() 
 	{
-		return (bolts);
+		return bolts;
 	}    
 	public virtual int GetCurrentLevel() 
 	{
-		return (currentLevel);
+		return currentLevel;
 	}
 	public virtual bool GetApple() 
 	{
-		return (apple);
+		return apple;
 	}
 }

@@ -159,7 +159,7 @@ public class PlayerController : MonoBehaviour {
 				inputJump = false;
 			}
 			
-			if(!(lastInput + runAfter < Time.time)) {
+			if(lastInput + runAfter >= Time.time) {
 				moveSpeed = walkSpeed;
 			}
 			else if(!isRunning) {
@@ -248,12 +248,7 @@ public class PlayerController : MonoBehaviour {
 		// gravity
 		moveDirection.y -= gravity * Time.deltaTime;
 		
-		if(reachedApex = moveDirection.y < 0 && !grounded && jumping) {
-			reachedApex = true;
-		}
-		else {
-			reachedApex = false;
-		}
+		reachedApex = moveDirection.y < 0 && !grounded && jumping;
 	}
 
 
@@ -261,7 +256,7 @@ public class PlayerController : MonoBehaviour {
 	public virtual void ApplyJumping () {
 
 		// doublejump check & set jump height
-		if(jumping && inputJump && !(lastJump + 0.2f <= Time.time)) {
+		if(jumping && inputJump && lastJump + 0.2f > Time.time) {
 			
 			moveDirection.y = extraJumpHeight;
 		}

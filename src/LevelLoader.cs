@@ -313,7 +313,7 @@ public class LevelLoader : MonoBehaviour {
 	}
 	
 	public virtual string GetTimeParsed (bool time ,  int level  ){
-		return (!time)?Mathf.Floor(targetTime[level]/60)+":"+(string.Format("{0:00}",Mathf.Floor((targetTime[level])%60))):Mathf.Floor(currentTime[level]/60)+":"+(string.Format("{0:00}",Mathf.Floor((currentTime[level])%60)));
+		return (!time)?Mathf.Floor(targetTime[level]/60)+":"+string.Format("{0:00}",Mathf.Floor(targetTime[level]%60)):Mathf.Floor(currentTime[level]/60)+":"+string.Format("{0:00}",Mathf.Floor(currentTime[level]%60));
 	}
 	
 	public virtual bool GetPlayed ( int level  ){

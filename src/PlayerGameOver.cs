@@ -109,8 +109,7 @@ public class PlayerGameOver : MonoBehaviour
 	public virtual void Update()
 	{
 		count = Input.touchCount;
-		t = 0;
-		while (t < count && !isLeaving)
+		for (t = 0; t < count && !isLeaving; t++)
 		{
 			touch = Input.GetTouch(t);
 			stillTouch = touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled;
@@ -153,7 +152,6 @@ public class PlayerGameOver : MonoBehaviour
 			{
 				upgrade.texture = upgradeBtn[0];
 			}
-			t++;
 		}
 		if (bAlpha < 0.49f)
 		{

@@ -269,13 +269,11 @@ public class PlayerStats : MonoBehaviour
 	/************* AddLife() *************/
 	public virtual void AddLife(int n)
 	{
-		i = 0;
-		while (i < n) 
+		for(i = 0; i < n; i++)
 		{
 			if(life < maxLife) {
 				life++;
 			}
-			++i;
 		}
 	}
 	/************* SubtractLife() *************/	
@@ -283,15 +281,13 @@ public class PlayerStats : MonoBehaviour
 	{
 		Instantiate(Resources.Load("items/parsys_cloud"), new Vector3(this.transform.position.x, this.transform.position.y+2, this.transform.position.z), Quaternion.identity);
 		transform.audio.PlayOneShot(gotHitSound, effect);
-		i = 0;
-		while (i < n) 
+		for(i = 0; i < n; i++)
 		{
 			if(life > 1) {
 				life--;
 			} else if(!killed) {
 				Killed();
 			}
-			i++;
 		}
 
 	}

@@ -168,7 +168,6 @@ public class StoryLocal : MonoBehaviour {
 		visible = false;
 
 
-		i = 0;
 		for(i = 0;i < 2 ;i++) {
 			while (f <= 1) {
 				f += Time.realtimeSinceStartup - lastTime;

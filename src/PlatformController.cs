@@ -9,14 +9,14 @@ public class PlatformController : MonoBehaviour {
 	private Vector3 current;
 	private Vector3 wanted;
 
-	private float moveSpeed;
+	private float direction;
 	private bool moveSpeedtype;
 	
 	// Use this for initialization
 	public virtual void Start () {
 		start = transform.position;
 		target = transform.Find("target").position;
-		if((start-target).x != 0) if((start-target).y != 0) speedFactor = Mathf.Abs((start-target).y/(start-target).x);
+		if((start-target).x != 0 && (start-target).y != 0) speedFactor = Mathf.Abs((start-target).y/(start-target).x);
 	}
 
 	// Update is called once per frame
@@ -24,13 +24,13 @@ public class PlatformController : MonoBehaviour {
 		if(transform.position == target) {
 			wanted = start;
 			if(start.x != target.x) {
-				moveSpeed = start.x >= target.x ? 1 : -1;
+				direction = start.x >= target.x ? 1 : -1;
 			}
 		}
 		else if(transform.position == start) {
 			wanted = target;
 			if(start.x != target.x) {
-				moveSpeed = start.x >= target.x ? -1 : 1;
+				direction = start.x >= target.x ? -1 : 1;
 			}
 		}
 
@@ -44,6 +44,6 @@ public class PlatformController : MonoBehaviour {
 	}
 
 	public virtual float GetOutput () {
-		return moveSpeed;
+		return direction;
 	}
 }
